@@ -84,7 +84,9 @@ public class FootSelection : MonoBehaviour {
 	IEnumerator btnEvents(int i){
 		
 		yield return new WaitForSeconds(.5f);
-	
+		// The chosen foot's character goes on to the storyboard.
+		GameManager.Instance.moldSelected = i;
+		Application.LoadLevel(3);
 		
 		
 		

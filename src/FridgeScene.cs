@@ -435,9 +435,7 @@ public class FridgeScene : MonoBehaviour
 						continue;
 					} 
 				}
-				// For cracks, releasing the touch also resets the item's tag to pending.
 				if (GameManager.Instance.istouchUp) {
-					gm.tag = "1";
 					if (isPlaying) {
 						isPlaying = false;
 						((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
@@ -448,7 +446,7 @@ public class FridgeScene : MonoBehaviour
 						GameObject.Find("WOOD CRACK -- 02").audio.Stop();
 					}
 				} else if (!gm.collider.bounds.Intersects (((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.collider.bounds) && gm.tag.Equals ("2")) {
-					
+					gm.tag = "1";
 					if (isPlaying) {
 						isPlaying = false;
 						((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();

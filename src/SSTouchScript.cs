@@ -91,6 +91,8 @@ public class SSTouchScript : MonoBehaviour {
 	private void billingSupportedEvent()
 	{
 		Debug.Log( "**** billingSupportedEvent******" );
+		// Products bought before come back through queryInventorySucceededEvent.
+		GoogleIAB.queryInventory( new string[] { "pkw_unlock_all", "pkw_unlock_second_level", "pkw_unlock_forth_level", "pkw_removeads" } );
 	}
 	
 	private void billingNotSupportedEvent( string error )

@@ -89,7 +89,7 @@ public class SelectionScene : MonoBehaviour {
 		}
 		
 		if(GameManager.Instance.tableSceneCleared){
-			GameObject.Find("tablet").GetComponent<tk2dSprite>().SetSprite(GameObject.Find("tablet").GetComponent<tk2dSprite>().Collection.GetSpriteIdByName("Kitchen_Table_Button2"));
+			GameObject.Find("table").GetComponent<tk2dSprite>().SetSprite(GameObject.Find("table").GetComponent<tk2dSprite>().Collection.GetSpriteIdByName("Kitchen_Table_Button2"));
 		}
 		
 	}

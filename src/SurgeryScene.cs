@@ -180,8 +180,8 @@ public class SurgeryScene : MonoBehaviour
 			UnityEngine.Object.Destroy(needle.GetComponent<Drag>());
 			needle.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0f);
 			dummyCutStitch.SetActive(true);
-			// The stitch animation replaces the cut view, so both must not show at once.
-			cutObject.SetActive(false);
+			// The stitch animation replaces the open cut, so both must not show at once.
+			dummyCuttObject.SetActive(false);
 			dummyCutStitch.GetComponent<tk2dSpriteAnimator>().Play();
 			StartCoroutine(postStitch());
 		}
@@ -313,8 +313,7 @@ public class SurgeryScene : MonoBehaviour
 		dummyStretch2.SetActive(true);
 		stretchObject.SetActive(false);
 		iTween.MoveTo(GameObject.Find("btn4"), iTween.Hash("position", GameObject.Find("btn3").transform.position, "time", 1f, "easeType", iTween.EaseType.linear, "delay", 0.5f));
-		// Plays the effect on btn1, while btn4 is the button being moved.
-		StartCoroutine(callEffect(GameObject.Find("btn1")));
+		StartCoroutine(callEffect(GameObject.Find("btn4")));
 		iTween.MoveTo(GameObject.Find("btn5"), iTween.Hash("position", GameObject.Find("loc1").transform.position, "time", 0.5f, "easeType", iTween.EaseType.linear, "delay", 0.7f));
 		iTween.MoveTo(GameObject.Find("btn6"), iTween.Hash("position", GameObject.Find("loc2").transform.position, "time", 0.5f, "easeType", iTween.EaseType.linear, "delay", 0.8f));
 	}
