@@ -84,7 +84,7 @@ namespace UnityEngine
 		{
 			if (active == value) return;
 			bool before = activeInHierarchy;
-			if (!value) foreach (var go in ActiveTree()) go.NotifyActive(false);
+			if (!value && before) foreach (var go in ActiveTree()) go.NotifyActive(false);
 			active = value;
 			if (value && !before && activeInHierarchy) foreach (var go in ActiveTree()) go.NotifyActive(true);
 		}
