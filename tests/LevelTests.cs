@@ -18,10 +18,7 @@ public class LevelTests
 	public void TableClearedFlagsItAndLeadsToKitchen()
 	{
 		GameManager.Instance.tableSceneCleared = false;
-		Fresh(3, "TableScene");
-		L.Build();
-		L.Start<TableScene>();
-		Play.Frames(2);
+		TableStarted();
 		Assert.Contains("Table Scene", Play.Printed);
 		L.TapChair();
 		Assert.Equal(0, L.Chair.GetComponent<tk2dSprite>().color.a);
@@ -102,13 +99,19 @@ public class LevelTests
 		Assert.Empty(Host.Errors);
 	}
 
-	/// <summary>A table level played up to the web stage, its first tool in.</summary>
-	static void TableAtWebs()
+	/// <summary>A table level started, its chair not yet tapped.</summary>
+	static void TableStarted()
 	{
 		Fresh(3, "TableScene");
 		L.Build();
 		L.Start<TableScene>();
 		Play.Frames(2);
+	}
+
+	/// <summary>A table level played up to the web stage, its first tool in.</summary>
+	static void TableAtWebs()
+	{
+		TableStarted();
 		L.TapChair();
 		L.PlaceAll();
 		L.BinAll();
@@ -120,10 +123,7 @@ public class LevelTests
 	[Fact]
 	public void StageWaitsForTheOneBefore()
 	{
-		Fresh(3, "TableScene");
-		L.Build();
-		L.Start<TableScene>();
-		Play.Frames(2);
+		TableStarted();
 		Play.Drag(At(L.Items[0]), At(L.Slots[0]));
 		Assert.Equal(new Vector3(L.Column(0), 24, 0), At(L.Items[0]));
 		Assert.Equal("1", L.Slots[0].tag);
@@ -148,10 +148,7 @@ public class LevelTests
 	[Fact]
 	public void TargetCountsOnce()
 	{
-		Fresh(3, "TableScene");
-		L.Build();
-		L.Start<TableScene>();
-		Play.Frames(2);
+		TableStarted();
 		L.TapChair();
 		L.PlaceAll();
 		Host.Run(0.6f);
