@@ -22,7 +22,7 @@ public class AdsHandler
 	public void InitializeAdmobInterstitial() { Console.WriteLine("Ads: InitializeAdmobInterstitial"); }
 	public void ShowLeadboltInterstitial() { Console.WriteLine("Ads: ShowLeadboltInterstitial"); }
 	public void ShowChartboost() { Console.WriteLine("Ads: ShowChartboost"); }
-	public void LoadZalvozoMoreFun() { Console.WriteLine("Ads: LoadZalvozoMoreFun"); }
+	public void LoadZalvozoMoreFun() { Console.WriteLine("Ads: the more-fun page (LoadMoreFun)"); }
 
 	public void LogEventGoogleAnalytic(string eventName)
 	{
