@@ -2,8 +2,9 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// A surgery tool that is dragged like Drag and, while it is over its target sprites, raises their
-/// alpha and plays its particles. Once every target is fully shown it ends its step: it sends
+/// A surgery tool that is dragged like Drag and, while its collider is on and over its target sprites,
+/// raises their alpha and plays its particles. Once every target is fully shown it stops its
+/// particles and ends its step: it sends
 /// messageName with the first target to targetObject (the cotton: postCotonDone to SurgeryScene's
 /// object), or starts SurgeryScene.callEffect on effectButton (the x-ray).
 /// </summary>
@@ -25,7 +26,7 @@ public class DragAlphaINCMulti : Drag {
 		bool rubbing = false;
 		bool allShown = true;
 		foreach(tk2dSprite spr in targetSprites){
-			if(spr.color.a < 1 && !GameManager.Instance.istouchUp && collider.bounds.Intersects(spr.collider.bounds)){
+			if(spr.color.a < 1 && !GameManager.Instance.istouchUp && collider.enabled && collider.bounds.Intersects(spr.collider.bounds)){
 				spr.color = new Color(spr.color.r, spr.color.g, spr.color.b, Mathf.Min(1, spr.color.a + alphaValue));
 				rubbing = true;
 			}
@@ -40,6 +41,7 @@ public class DragAlphaINCMulti : Drag {
 		}
 		if(allShown){
 			done = true;
+			particle.particleSystem.Stop();
 			if(targetObject != null)
 				targetObject.SendMessage(messageName, targetSprites[0]);
 			if(effectButton != null)

@@ -160,7 +160,9 @@ public class SurgeryTests
 		var x = Rubber("xrayTool", -4.53f, 3, xrayImg, "xrayLight");
 		x.effectButton = xray;
 		xrayTool = x.gameObject;
-		spritKnee = Sprite("spritKnee", 2.5f, -3, 0);
+		// The knee over the middle, its collider around the origin, where a collider that is off lies.
+		spritKnee = Sprite("spritKnee", 0.9f, 0, 0);
+		spritKnee.GetComponent<BoxCollider>().size = new Vector3(2, 2, 1);
 		var c = Rubber("cottonTool", -4.53f, -3, spritKnee, "spritCotton");
 		c.targetObject = scene.gameObject;
 		c.messageName = "postCotonDone";
@@ -255,6 +257,8 @@ public class SurgeryTests
 		Assert.Equal(1, SurgeryScene.counter);
 		Host.Run(2.1f);
 		Assert.Equal(2, SurgeryScene.counter);
+		Assert.Equal(0f, Alpha(spritKnee));
+		Assert.False(GameObject.Find("xrayLight").particleSystem.isPlaying);
 
 		OpenTool(cotton);
 		DragOnto(cottonTool, spritKnee.transform.position, 5);
