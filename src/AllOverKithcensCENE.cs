@@ -225,6 +225,7 @@ public class AllOverKithcensCENE : MonoBehaviour {
 					{
 						isPlaying=false;
 						GameObject.Find("waterParticles").particleSystem.Stop();
+						((dustingBrush.transform.GetChild(0)).transform.gameObject).GetComponent<tk2dSpriteAnimator>().Stop();
 					}
 					if(GameObject.Find("rubbing").audio.isPlaying)
 					{
@@ -312,6 +313,7 @@ public class AllOverKithcensCENE : MonoBehaviour {
 					if(isPlaying)
 					{
 						isPlaying=false;
+						((dustingBrush.transform.GetChild(0)).transform.gameObject).GetComponent<tk2dSpriteAnimator>().Stop();
 						GameObject.Find("waterParticles").particleSystem.Stop();
 					}
 					if(GameObject.Find("rubbing").audio.isPlaying)
@@ -527,9 +529,8 @@ public class AllOverKithcensCENE : MonoBehaviour {
 
 
 
-        // GetKey is true on every frame the key is held, and each such frame starts another
-        // coroutine.
-        if(Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only in the frame the key goes down, so holding it starts one navigation.
+        if(Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
 		{
 			StartCoroutine( backSceneNavigation());
 		}

@@ -20,6 +20,10 @@ public class FSCMainScript : MonoBehaviour {
 	
 	public GameObject btn;
 	
+	void Awake () {
+		instance = this;
+	}
+	
 	void Start () {
 		
 		
@@ -159,6 +163,7 @@ public class FSCMainScript : MonoBehaviour {
 		
 		
 		byte[] screenshot = tex.EncodeToPNG();
+		Destroy(tex);
 		var wwwForm = new WWWForm();
 		wwwForm.AddBinaryData("image", screenshot, "InteractiveConsole.png");
 		wwwForm.AddField("message", "Look at the royal kitchen of the enchanted castle. Download royal Princess Kitchen Wash now, And help the princesses in thier royal cleanup task!\nhttps://play.google.com/store/apps/details?id=com.zalvozo.princess.kitchen.wash");

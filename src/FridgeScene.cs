@@ -225,6 +225,7 @@ public class FridgeScene : MonoBehaviour
 					if (isPlaying) {
 						isPlaying = false;
 						GameObject.Find ("waterParticles").particleSystem.Stop ();
+						((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
 					}
 					if(GameObject.Find("rubbing").audio.isPlaying)
 					{
@@ -292,6 +293,7 @@ public class FridgeScene : MonoBehaviour
 				if (GameManager.Instance.istouchUp) {
 					if (isPlaying) {
 						isPlaying = false;
+						((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
 						GameObject.Find ("waterParticles").particleSystem.Stop ();
 					}
 					if(GameObject.Find("rubbing").audio.isPlaying)
@@ -362,6 +364,7 @@ public class FridgeScene : MonoBehaviour
 				if (GameManager.Instance.istouchUp) {
 					if (isPlaying) {
 						isPlaying = false;
+						((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
 						GameObject.Find ("waterParticles").particleSystem.Stop ();
 					}
 					if(GameObject.Find("DUSTING").audio.isPlaying)
@@ -461,9 +464,8 @@ public class FridgeScene : MonoBehaviour
 			
 			}
 		}
-		// The Android back key is polled on every frame while held, so each frame it is down
-		// starts another back navigation.
-		if(Application.platform==RuntimePlatform.Android &&  Input.GetKey(KeyCode.Escape)){
+		// GetKeyDown is true only in the frame the key goes down, so holding it starts one navigation.
+		if(Application.platform==RuntimePlatform.Android &&  Input.GetKeyDown(KeyCode.Escape)){
 			StartCoroutine(backSceneNavigation());
 		}
 	}

@@ -231,14 +231,15 @@ public class FridgeTopScene : MonoBehaviour
 					}
 			}
 
-			// Lifting the finger stops the shared water particles and rubbing sound, whatever item
-			// is checked.
+			// Lifting the finger stops the shared water particles, rubbing sound and tool animation,
+			// whatever item is checked.
 			if(GameManager.Instance.istouchUp)
 			{
 				if(isPlaying)
 				{
 					isPlaying = false;
 					GameObject.Find("waterParticles").particleSystem.Stop();
+					toolObject.transform.GetChild(0).transform.gameObject.GetComponent<tk2dSpriteAnimator>().Stop();
 				}
 				if(GameObject.Find("rubbing").audio.isPlaying)
 				{
@@ -246,6 +247,7 @@ public class FridgeTopScene : MonoBehaviour
 				}
 			}else if(!spiderObj.collider.bounds.Intersects(toolObject.transform.GetChild(0).transform.gameObject.collider.bounds) && spiderObj.tag.Equals("2"))
 			{
+				spiderObj.tag = "1";
 				if(isPlaying)
 				{
 					isPlaying = false;
@@ -327,6 +329,7 @@ public class FridgeTopScene : MonoBehaviour
 					if(isPlaying)
 					{
 						isPlaying = false;
+						toolObject.transform.GetChild(0).transform.gameObject.GetComponent<tk2dSpriteAnimator>().Stop();
 						Debug.Log("duster Animation stop hui on touch up");
 						GameObject.Find("waterParticles").particleSystem.Stop();
 					}
@@ -419,6 +422,7 @@ public class FridgeTopScene : MonoBehaviour
 					if(isPlaying)
 					{
 						isPlaying = false;
+						toolObject.transform.GetChild(0).transform.gameObject.GetComponent<tk2dSpriteAnimator>().Stop();
 						GameObject.Find("waterParticles").particleSystem.Stop();
 					}
 					if(GameObject.Find("DUSTING").audio.isPlaying)
@@ -524,6 +528,7 @@ public class FridgeTopScene : MonoBehaviour
 				}
 				else if(!crackObj.collider.bounds.Intersects(toolObject.transform.GetChild(0).transform.gameObject.collider.bounds) && crackObj.tag.Equals("2"))
 				{
+					crackObj.tag = "1";
 					if(isPlaying)
 					{
 						isPlaying = false;
@@ -539,11 +544,10 @@ public class FridgeTopScene : MonoBehaviour
 		}
 
 
-		// Back key handling exists only on Android; holding the key starts one coroutine per
-		// frame.
+		// Back key handling exists only on Android; holding the key starts one navigation.
 		if(Application.platform == RuntimePlatform.Android)
 		{
-			if (Input.GetKey(KeyCode.Escape)) {
+			if (Input.GetKeyDown(KeyCode.Escape)) {
 				StartCoroutine(backSceneNavigation());
 
 			}

@@ -232,8 +232,8 @@ public class OvenScene : MonoBehaviour {
 						continue;
 					}
 				}
-				// Letting go of the touch stops the water and sound even when the tool still
-				// overlaps an item.
+				// Letting go of the touch stops the water, sound and tool animation even when the
+				// tool still overlaps an item.
 				if(GameManager.Instance.istouchUp)
 				{
 					
@@ -241,6 +241,7 @@ public class OvenScene : MonoBehaviour {
 					{
 						isPlaying = false;
 						GameObject.Find("waterParticles").particleSystem.Stop();
+						objRemver.transform.GetChild(0).transform.gameObject.GetComponent<tk2dSpriteAnimator>().Stop();
 					}
 					if(GameObject.Find("rubbing").audio.isPlaying)
 					{
@@ -535,7 +536,7 @@ public class OvenScene : MonoBehaviour {
 		
 		// The back key leaves the scene with the fail sound.
 		if (Application.platform == RuntimePlatform.Android) {
-			if(Input.GetKey(KeyCode.Escape)){
+			if(Input.GetKeyDown(KeyCode.Escape)){
 				StartCoroutine(backSceneNavigation());
 			}
 		}

@@ -126,11 +126,12 @@ public class SinkScene : MonoBehaviour
 						continue;
 					}
 				}
-				// On release, the shared water particles and rubbing sound stop; once the player
-				// lets go, every stage tears down these shared effects the same way.
+				// On release, the shared water particles, rubbing sound and tool animation stop; once
+				// the player lets go, every stage tears down these shared effects the same way.
 				if (GameManager.Instance.istouchUp) {
 					if (GameObject.Find ("waterParticles").particleSystem.isPlaying) {
 						GameObject.Find ("waterParticles").particleSystem.Stop ();
+						toolsn.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
 					}
 					if (GameObject.Find ("rubbing").audio.isPlaying) {
 						GameObject.Find ("rubbing").audio.Stop ();
@@ -162,9 +163,9 @@ public class SinkScene : MonoBehaviour
 						if (gm.GetComponent<tk2dSprite> ().color.a <= 0f) {
 							gm.tag = "100";
 							if (GameObject.Find ("waterParticles").particleSystem.isPlaying) {
-								// From this stage onward the tool carries a sprite animator that
-								// plays only while the water particles play, tying the tool's
-								// motion to the spray.
+								// From this stage onward the tool's sprite animator plays only
+								// while the water particles play, tying the tool's motion to the
+								// spray.
 								toolsn.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSpriteAnimator> ().StopAndResetFrame ();
 								GameObject.Find ("waterParticles").particleSystem.Stop ();
 							}
@@ -324,10 +325,9 @@ public class SinkScene : MonoBehaviour
 				}
 			}
 		}
-		// GetKey stays true for each frame the key is held, so holding Escape starts a new
-		// backSceneNavigation on every one of those frames.
+		// GetKeyDown is true only in the frame the key goes down, so holding it starts one navigation.
 		if (Application.platform == RuntimePlatform.Android) {
-			if (Input.GetKey (KeyCode.Escape)) {
+			if (Input.GetKeyDown (KeyCode.Escape)) {
 				StartCoroutine (backSceneNavigation ());
 			}
 		}

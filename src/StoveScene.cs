@@ -122,6 +122,7 @@ public class StoveScene : MonoBehaviour {
 					 GameObject gm3=(GameObject)setteldObjects[k];
 					 gm3.SetActive(false);
 					}
+					StartCoroutine(ToastForCrackObjects());
 					   
 				   }
 			 }
@@ -192,6 +193,7 @@ public class StoveScene : MonoBehaviour {
 		  if(GameManager.Instance.istouchUp){
            if(GameObject.Find("waterParticles").particleSystem.isPlaying){
 			 GameObject.Find("waterParticles").particleSystem.Stop();
+			 gm1.transform.GetChild(0).transform.gameObject.GetComponent<tk2dSpriteAnimator>().Stop();
 		   }
 		   if(GameObject.Find("rubbing").audio.isPlaying){
 				GameObject.Find("rubbing").audio.Stop();
@@ -257,6 +259,7 @@ public class StoveScene : MonoBehaviour {
 	          }
 		      if(GameManager.Instance.istouchUp){
                 if(GameObject.Find("waterParticles").particleSystem.isPlaying){
+			      gm1.transform.GetChild(0).transform.gameObject.GetComponent<tk2dSpriteAnimator>().Stop();
 			      GameObject.Find("waterParticles").particleSystem.Stop();
 		        }
 		        if(GameObject.Find("DUSTING").audio.isPlaying){
@@ -312,7 +315,6 @@ public class StoveScene : MonoBehaviour {
 						 iTween.MoveTo( GameObject.Find("setUpObjects"),iTween.Hash("y",-1.75f,"time",0.5f));
 					     iTween.MoveTo( GameObject.Find("tray"),iTween.Hash("y",-1.75f,"time",0.5f));
 					     toolsCounter++;
-						 StartCoroutine(ToastForCrackObjects());
 						 gm1.SetActive(false);
 				       }
 		            }else{
@@ -422,10 +424,9 @@ public class StoveScene : MonoBehaviour {
 		   } 
 		  }  
 	    }
-		// The back key is polled every frame while held, so more than one back coroutine can start
-		// before the level loads.
+		// GetKeyDown is true only in the frame the key goes down, so holding it starts one navigation.
 		if(Application.platform==RuntimePlatform.Android){
-		  if(Input.GetKey(KeyCode.Escape)){
+		  if(Input.GetKeyDown(KeyCode.Escape)){
 		     StartCoroutine(backSceneNavigation());
 		  }
 	   }

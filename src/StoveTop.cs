@@ -156,11 +156,12 @@ public class StoveTop : MonoBehaviour {
 						// running while the tip stays on it.
 						continue;
 					}}
-					// Lifting the finger stops the water and rubbing sound. The fade already
-					// applied stays, so the player can carry on where they left off.
+					// Lifting the finger stops the water, rubbing sound and tool animation. The fade
+					// already applied stays, so the player can carry on where they left off.
 					if(GameManager.Instance.istouchUp){
 						if(GameObject.Find ("waterParticles").particleSystem.isPlaying){
 								GameObject.Find ("waterParticles").particleSystem.Stop ();
+								gm1.transform.GetChild(0).transform.gameObject.GetComponent<tk2dSpriteAnimator>().Stop();
 						}
 						if(GameObject.Find ("rubbing").audio.isPlaying){
 								GameObject.Find ("rubbing").audio.Stop ();
@@ -384,9 +385,8 @@ public class StoveTop : MonoBehaviour {
 		
 	if (Application.platform == RuntimePlatform.Android)
 		{
-			// GetKey is true on every frame the key is held, so each of those frames starts its
-			// own navigation coroutine.
-			if (Input.GetKey(KeyCode.Escape))
+			// GetKeyDown is true only in the frame the key goes down, so holding it starts one navigation.
+			if (Input.GetKeyDown(KeyCode.Escape))
 			{
 				StartCoroutine(this.backSceneNavigation());
 			}

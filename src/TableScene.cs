@@ -120,8 +120,8 @@ public class TableScene : MonoBehaviour
 		}
 		
 		// Phase gates stay open once passed. Finished targets carry "100", so in later frames they
-		// fall to the else branch, which only stops the shared spray and sound when istouchUp is
-		// set.
+		// fall to the else branch, which only stops the shared spray, sound and tool animation when
+		// istouchUp is set.
 		if(garbageCounter == garbageObjects.Count){
 			for(int i = 0; i < spiderObjects.Count; i++){
 				GameObject gm = (GameObject) spiderObjects[i];
@@ -169,6 +169,7 @@ public class TableScene : MonoBehaviour
 					if(GameManager.Instance.istouchUp){
 						if(GameObject.Find("waterParticles").particleSystem.isPlaying){
 							GameObject.Find("waterParticles").particleSystem.Stop();
+							tools.transform.GetChild(0).transform.gameObject.GetComponent<tk2dSpriteAnimator>().Stop ();
 						}
 						if(GameObject.Find("rubbing").audio.isPlaying){
 							GameObject.Find("rubbing").audio.Stop ();
@@ -372,7 +373,7 @@ public class TableScene : MonoBehaviour
 		}
 		
 		if(Application.platform == RuntimePlatform.Android){
-        	if(Input.GetKey(KeyCode.Escape)){
+        	if(Input.GetKeyDown(KeyCode.Escape)){
            		StartCoroutine(backSceneNavigation());
         	}
         }

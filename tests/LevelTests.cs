@@ -211,10 +211,14 @@ public class LevelTests
 		Play.Frames(2);
 		Host.HoldKey(KeyCode.Escape, true);
 		Host.Step();
-		Host.HoldKey(KeyCode.Escape, false);
 		Assert.True(Playing("LEVEL FAIL"));
 		Assert.True(music == null);
-		Host.Run(1.9f);
+		// The jingle, once over, does not start again while the key stays down.
+		GameObject.Find("LEVEL FAIL").audio.Stop();
+		Play.Frames(3);
+		Host.HoldKey(KeyCode.Escape, false);
+		Assert.False(Playing("LEVEL FAIL"));
+		Host.Run(1.8f);
 		Assert.Equal(6, Application.loadedLevel);
 		Host.Run(0.2f);
 		Assert.Equal(9, Application.loadedLevel);

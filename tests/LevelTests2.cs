@@ -86,6 +86,38 @@ public class LevelTests2
 		EndsAt(9);
 	}
 
+	// Half-rubs target 1, then slides tool k straight onto target 0: target 1 is pending again and
+	// the effects go on with target 0.
+	static void SlideToAnother(GameObject[] targets, int k, string sound)
+	{
+		LevelScene.Grab(k);
+		LevelScene.MoveTip(targets[1].transform.position);
+		LevelScene.Hold(() => false, 1);
+		LevelScene.MoveTip(targets[0].transform.position, 1);
+		Play.Frames(2);
+		Assert.Equal("1", targets[1].tag);
+		Assert.Equal("2", targets[0].tag);
+		Assert.True(GameObject.Find(sound).audio.isPlaying);
+		Assert.True(GameObject.Find("waterParticles").particleSystem.isPlaying);
+		LevelScene.Lift();
+	}
+
+	[Fact]
+	public void FridgeTopSlidingToAnotherWebOrCrackKeepsRubbing()
+	{
+		Level<FridgeTopScene>(5, 5, true);
+		LevelScene.BinAll();
+		LevelScene.Stage(0, LevelScene.Extras["iceObjects"]);
+		Assert.True(LevelScene.WaitForTool(1));
+		SlideToAnother(LevelScene.Webs, 1, "rubbing");
+		LevelScene.Scrub(1, LevelScene.Webs);
+		LevelScene.Stage(2, LevelScene.Dust);
+		LevelScene.Stage(3, LevelScene.Windows);
+		Assert.True(LevelScene.WaitForTool(4));
+		SlideToAnother(LevelScene.Cracks, 4, "WOOD CRACK -- 03");
+		Assert.Empty(Host.Errors);
+	}
+
 	[Fact]
 	public void WholeKitchenShowsTheStations()
 	{

@@ -424,6 +424,7 @@ public class MenuTests
 		GameManager.Instance.isDialogVisible = false;
 		GameObject buttons, btn;
 		var panel = Panel(out buttons, out btn);
+		Assert.Same(panel, FSCMainScript.Instance);
 		var slide = GameObject.Find("FinalSceneObject");
 
 		panel.SendMessage("onBtn");
