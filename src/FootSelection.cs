@@ -37,10 +37,10 @@ public class FootSelection : MonoBehaviour {
 	
 	void Update(){
 		
-		// On Android the back key leaves for scene 1; GetKey stays true while held, so this can
-		// repeat until the load happens.
+		// On Android the back key leaves for scene 1; GetKeyDown is true only in the frame the key
+		// goes down, so the surgery's back press, still held here, does not leave again.
 		if(Application.platform == RuntimePlatform.Android){
-			if(Input.GetKey(KeyCode.Escape)){
+			if(Input.GetKeyDown(KeyCode.Escape)){
 				
 				// The background music object is destroyed first so it does not carry over into
 				// scene 1.

@@ -205,6 +205,15 @@ public class SurgeryTests
 		Assert.Equal(3, GameManager.Instance.moldSelected);
 		Assert.Equal(3, Application.loadedLevel);
 		Assert.Empty(Host.Errors);
+
+		// The surgery's back press is still held when the foot selection starts: it stays.
+		Play.Scene(2, "FootSelection");
+		Host.HoldKey(KeyCode.Escape, true);
+		Host.Step();
+		Play.Script<FootSelection>();
+		Play.Frames(3);
+		Host.HoldKey(KeyCode.Escape, false);
+		Assert.Equal(2, Application.loadedLevel);
 	}
 
 	[Fact]
