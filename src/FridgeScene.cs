@@ -91,13 +91,13 @@ public class FridgeScene : MonoBehaviour
 			GameObject gm = (GameObject)garbageObjects [i];
 			// The basket's child 0 is its collision area and closed sprite, and child 1 is the
 			// open sprite. The tag check makes sure each item is counted only once.
-			if (gm.collider.bounds.Intersects (((Component)((Component)basket.transform.GetChild (0)).transform).gameObject.collider.bounds) && gm.tag.Equals ("1")) {
+			if (gm.collider.bounds.Intersects (basket.transform.GetChild (0).transform.gameObject.collider.bounds) && gm.tag.Equals ("1")) {
 				// Marking the item done here, before the delayed animation, stops later frames
 				// from triggering it again while it is still overlapping.
 				gm.tag = "100";
 				GameObject.Find("item_trash").audio.Play();
-				((Component)((Component)basket.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSprite> ().color =new Color(1,1,1,0);
-				((Component)((Component)basket.transform.GetChild (1)).transform).gameObject.GetComponent<tk2dSprite> ().color =new Color(1,1,1,1);
+				basket.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSprite> ().color =new Color(1,1,1,0);
+				basket.transform.GetChild (1).transform.gameObject.GetComponent<tk2dSprite> ().color =new Color(1,1,1,1);
 				// Removing Drag keeps the player from pulling the item back out during the throw
 				// animation.
 				Destroy(gm.GetComponent<Drag>());
@@ -113,7 +113,7 @@ public class FridgeScene : MonoBehaviour
 				// The tool's scraping collider is the first child of its first child. The same
 				// path is used in every tool stage.
 				GameObject gm1 = (GameObject)toolsArray [toolsCounter];
-				if (gm.collider.bounds.Intersects (((Component)((Component)((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.transform.GetChild (0)).transform).gameObject.collider.bounds) && gm.tag.Equals ("1")) {
+				if (gm.collider.bounds.Intersects (gm1.transform.GetChild (0).transform.gameObject.transform.GetChild (0).transform.gameObject.collider.bounds) && gm.tag.Equals ("1")) {
 					gm.tag = "100";
 					GameObject.Find("iceSound").audio.Play();
 					iceCounter++;
@@ -176,7 +176,7 @@ public class FridgeScene : MonoBehaviour
 			for (int p = 0; p < spiderObjects.Count; p++) {
 				GameObject gm = (GameObject)spiderObjects [p];
 				GameObject gm1 = (GameObject)toolsArray [toolsCounter];
-				if (gm.collider.bounds.Intersects (((Component)((Component)((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.transform.GetChild (0)).transform).gameObject.collider.bounds)) {
+				if (gm.collider.bounds.Intersects (gm1.transform.GetChild (0).transform.gameObject.transform.GetChild (0).transform.gameObject.collider.bounds)) {
 					if (gm.tag.Equals ("1") || gm.tag.Equals ("2")) {
 						// The item only counts as cleaned on a frame when it overlaps the tool
 						// with alpha already at or below 0. A frame that brings the alpha to 0
@@ -200,7 +200,7 @@ public class FridgeScene : MonoBehaviour
 							} 
 						} else {
 							gm.tag = "2";
-							GameObject.Find ("waterParticles").transform.position = ((Component)((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.transform.GetChild (0)).transform.position;
+							GameObject.Find ("waterParticles").transform.position = gm1.transform.GetChild (0).transform.gameObject.transform.GetChild (0).transform.position;
 							// Rubbing sets the color to white with lower alpha, so any tint on the
 							// sprite is dropped.
 							gm.GetComponent<tk2dSprite> ().color = new Color (1, 1, 1, gm.GetComponent<tk2dSprite> ().color.a - alphaValue);
@@ -225,13 +225,13 @@ public class FridgeScene : MonoBehaviour
 					if (isPlaying) {
 						isPlaying = false;
 						GameObject.Find ("waterParticles").particleSystem.Stop ();
-						((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
+						gm1.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
 					}
 					if(GameObject.Find("rubbing").audio.isPlaying)
 					{
 						GameObject.Find("rubbing").audio.Stop();
 					}
-				} else if (!gm.collider.bounds.Intersects (((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.collider.bounds) && gm.tag.Equals ("2")) {
+				} else if (!gm.collider.bounds.Intersects (gm1.transform.GetChild (0).transform.gameObject.collider.bounds) && gm.tag.Equals ("2")) {
 					if (isPlaying) {
 						isPlaying = false;
 						GameObject.Find ("waterParticles").particleSystem.Stop ();
@@ -250,13 +250,13 @@ public class FridgeScene : MonoBehaviour
 			for (int i = 0; i < dustRemoverObjects.Count; i++) {
 				GameObject gm = (GameObject)dustRemoverObjects [i];
 				GameObject gm1 = (GameObject)toolsArray [toolsCounter];
-				if (gm.collider.bounds.Intersects (((Component)((Component)((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.transform.GetChild (0)).transform).gameObject.collider.bounds)) {
+				if (gm.collider.bounds.Intersects (gm1.transform.GetChild (0).transform.gameObject.transform.GetChild (0).transform.gameObject.collider.bounds)) {
 					if (gm.tag.Equals ("1") || gm.tag.Equals ("2")) {
 						if (gm.GetComponent<tk2dSprite> ().color.a <= 0) {
 							gm.tag = "100";
 							if (isPlaying) {
 								isPlaying = false;
-								((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().StopAndResetFrame ();		
+								gm1.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSpriteAnimator> ().StopAndResetFrame ();		
 								GameObject.Find ("waterParticles").particleSystem.Stop ();
 							}
 							if(GameObject.Find("rubbing").audio.isPlaying)
@@ -275,11 +275,11 @@ public class FridgeScene : MonoBehaviour
 							} 
 						} else {
 							gm.tag = "2";
-							GameObject.Find ("waterParticles").transform.position = ((Component)((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.transform.GetChild (0)).transform.position;
+							GameObject.Find ("waterParticles").transform.position = gm1.transform.GetChild (0).transform.gameObject.transform.GetChild (0).transform.position;
 							gm.GetComponent<tk2dSprite> ().color = new Color (1, 1, 1, gm.GetComponent<tk2dSprite> ().color.a -alphaValue);
 							if (!isPlaying) {
 								isPlaying = true;
-								((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().Play ();		
+								gm1.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSpriteAnimator> ().Play ();		
 								GameObject.Find ("waterParticles").particleSystem.Play ();
 							}
 							if(!GameObject.Find("rubbing").audio.isPlaying)
@@ -293,20 +293,20 @@ public class FridgeScene : MonoBehaviour
 				if (GameManager.Instance.istouchUp) {
 					if (isPlaying) {
 						isPlaying = false;
-						((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
+						gm1.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
 						GameObject.Find ("waterParticles").particleSystem.Stop ();
 					}
 					if(GameObject.Find("rubbing").audio.isPlaying)
 					{
 						GameObject.Find("rubbing").audio.Stop();
 					}
-				} else if (!gm.collider.bounds.Intersects (((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.collider.bounds) && gm.tag.Equals ("2")) {
+				} else if (!gm.collider.bounds.Intersects (gm1.transform.GetChild (0).transform.gameObject.collider.bounds) && gm.tag.Equals ("2")) {
 					// Moving the tool off a half-cleaned item sets it back to pending, but the
 					// alpha it has lost is kept.
 					gm.tag = "1";
 					if (isPlaying) {
 						isPlaying = false;
-						((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
+						gm1.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
 						GameObject.Find ("waterParticles").particleSystem.Stop ();
 					}
 					if(GameObject.Find("rubbing").audio.isPlaying)
@@ -321,13 +321,13 @@ public class FridgeScene : MonoBehaviour
 			for (int i = 0; i < wipeWindowObjects.Count; i++) {
 				GameObject gm = (GameObject)wipeWindowObjects [i];
 				GameObject gm1 = (GameObject)toolsArray [toolsCounter];
-				if (gm.collider.bounds.Intersects (((Component)((Component)((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.transform.GetChild (0)).transform).gameObject.collider.bounds)) {
+				if (gm.collider.bounds.Intersects (gm1.transform.GetChild (0).transform.gameObject.transform.GetChild (0).transform.gameObject.collider.bounds)) {
 					if (gm.tag.Equals ("1") || gm.tag.Equals ("2")) {
 						if (gm.GetComponent<tk2dSprite> ().color.a <= 0) {
 							gm.tag = "100";
 							if (isPlaying) {
 								isPlaying = false;
-								((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().StopAndResetFrame ();		
+								gm1.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSpriteAnimator> ().StopAndResetFrame ();		
 								GameObject.Find ("waterParticles").particleSystem.Stop ();
 							}
 							// The window wipe uses the DUSTING sound instead of the rubbing sound
@@ -346,11 +346,11 @@ public class FridgeScene : MonoBehaviour
 							} 
 						} else {
 							gm.tag = "2";
-							GameObject.Find ("waterParticles").transform.position = ((Component)((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.transform.GetChild (0)).transform.position;
+							GameObject.Find ("waterParticles").transform.position = gm1.transform.GetChild (0).transform.gameObject.transform.GetChild (0).transform.position;
 							gm.GetComponent<tk2dSprite> ().color = new Color (1, 1, 1, gm.GetComponent<tk2dSprite> ().color.a - alphaValue);
 							if (!isPlaying) {
 								isPlaying = true;
-								((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().Play ();		
+								gm1.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSpriteAnimator> ().Play ();		
 								GameObject.Find ("waterParticles").particleSystem.Play ();
 							}
 							if (!GameObject.Find("DUSTING").audio.isPlaying)
@@ -364,18 +364,18 @@ public class FridgeScene : MonoBehaviour
 				if (GameManager.Instance.istouchUp) {
 					if (isPlaying) {
 						isPlaying = false;
-						((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
+						gm1.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
 						GameObject.Find ("waterParticles").particleSystem.Stop ();
 					}
 					if(GameObject.Find("DUSTING").audio.isPlaying)
 					{
 						GameObject.Find("DUSTING").audio.Stop();	
 					}
-				} else if (!gm.collider.bounds.Intersects (((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.collider.bounds) && gm.tag.Equals ("2")) {
+				} else if (!gm.collider.bounds.Intersects (gm1.transform.GetChild (0).transform.gameObject.collider.bounds) && gm.tag.Equals ("2")) {
 					gm.tag = "1";
 					if (isPlaying) {
 						isPlaying = false;
-						((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
+						gm1.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
 						GameObject.Find ("waterParticles").particleSystem.Stop ();
 					}
 					if(GameObject.Find("DUSTING").audio.isPlaying)
@@ -390,13 +390,13 @@ public class FridgeScene : MonoBehaviour
 			for (int i = 0; i < crackObjects.Count; i++) {
 				GameObject gm = (GameObject)crackObjects [i];
 				GameObject gm1 = (GameObject)toolsArray [toolsCounter];
-				if (gm.collider.bounds.Intersects (((Component)((Component)((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.transform.GetChild (0)).transform).gameObject.collider.bounds)) {
+				if (gm.collider.bounds.Intersects (gm1.transform.GetChild (0).transform.gameObject.transform.GetChild (0).transform.gameObject.collider.bounds)) {
 					if (gm.tag.Equals ("1") || gm.tag.Equals ("2")) {
 						if (gm.GetComponent<tk2dSprite> ().color.a <= 0) {
 							gm.tag = "100";
 							if (isPlaying) {
 								isPlaying = false;
-								((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().StopAndResetFrame ();		
+								gm1.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSpriteAnimator> ().StopAndResetFrame ();		
 								GameObject.Find ("waterParticles").particleSystem.Stop ();
 							}
 							if(GameObject.Find("WOOD CRACK -- 02").audio.isPlaying)
@@ -423,11 +423,11 @@ public class FridgeScene : MonoBehaviour
 							} 
 						} else {
 							gm.tag = "2";
-							GameObject.Find ("waterParticles").transform.position = ((Component)((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.transform.GetChild (0)).transform.position;
+							GameObject.Find ("waterParticles").transform.position = gm1.transform.GetChild (0).transform.gameObject.transform.GetChild (0).transform.position;
 							gm.GetComponent<tk2dSprite> ().color = new Color (1, 1, 1, gm.GetComponent<tk2dSprite> ().color.a - alphaValue);
 							if (!isPlaying) {
 								isPlaying = true;
-								((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().Play ();		
+								gm1.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSpriteAnimator> ().Play ();		
 								GameObject.Find ("waterParticles").particleSystem.Play ();
 							}
 							if (!GameObject.Find("WOOD CRACK -- 02").audio.isPlaying)
@@ -441,18 +441,18 @@ public class FridgeScene : MonoBehaviour
 				if (GameManager.Instance.istouchUp) {
 					if (isPlaying) {
 						isPlaying = false;
-						((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
+						gm1.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
 						GameObject.Find ("waterParticles").particleSystem.Stop ();
 					}
 					if (GameObject.Find("WOOD CRACK -- 02").audio.isPlaying)
 					{
 						GameObject.Find("WOOD CRACK -- 02").audio.Stop();
 					}
-				} else if (!gm.collider.bounds.Intersects (((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.collider.bounds) && gm.tag.Equals ("2")) {
+				} else if (!gm.collider.bounds.Intersects (gm1.transform.GetChild (0).transform.gameObject.collider.bounds) && gm.tag.Equals ("2")) {
 					gm.tag = "1";
 					if (isPlaying) {
 						isPlaying = false;
-						((Component)((Component)gm1.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
+						gm1.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSpriteAnimator> ().Stop ();
 						GameObject.Find ("waterParticles").particleSystem.Stop ();
 					}
 					if (GameObject.Find("WOOD CRACK -- 02").audio.isPlaying)
@@ -503,8 +503,8 @@ public class FridgeScene : MonoBehaviour
 		GameObject.Find ("particle1").transform.position = obj.transform.position;
 		GameObject.Find ("particle1").particleSystem.Play ();
 		obj.SetActive (false);
-		((Component)((Component)basket.transform.GetChild (1)).transform).gameObject.GetComponent<tk2dSprite> ().color =new Color(1,1,1,0);
-		((Component)((Component)basket.transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSprite> ().color =new Color(1,1,1,1);
+		basket.transform.GetChild (1).transform.gameObject.GetComponent<tk2dSprite> ().color =new Color(1,1,1,0);
+		basket.transform.GetChild (0).transform.gameObject.GetComponent<tk2dSprite> ().color =new Color(1,1,1,1);
 		// Counted only after the animation has ended, so the ice stage waits for the last throw to
 		// finish.
 		garbageCounter++;
@@ -541,52 +541,52 @@ public class FridgeScene : MonoBehaviour
 	{
 		tapObjects = new ArrayList ();
 		for (int i = 0; i<(GameObject.Find ("tapObjects").transform.childCount); i++) {
-			GameObject gm = ((Component)((Component)(GameObject.Find ("tapObjects")).transform.GetChild (i)).transform).gameObject;
+			GameObject gm = (GameObject.Find ("tapObjects")).transform.GetChild (i).transform.gameObject;
 			tapObjects.Add (gm);
 		}
 		setUpObjects = new ArrayList ();
 		for (int i = 0; i<(GameObject.Find ("setUpObjects").transform.childCount); i++) {
-			GameObject gm = ((Component)((Component)(GameObject.Find ("setUpObjects")).transform.GetChild (i)).transform).gameObject;
+			GameObject gm = (GameObject.Find ("setUpObjects")).transform.GetChild (i).transform.gameObject;
 			setUpObjects.Add (gm);
 		}
 		setteldObjects = new ArrayList ();
 		for (int i = 0; i<(GameObject.Find ("settledObjects").transform.childCount); i++) {
-			GameObject gm = ((Component)((Component)(GameObject.Find ("settledObjects")).transform.GetChild (i)).transform).gameObject;
+			GameObject gm = (GameObject.Find ("settledObjects")).transform.GetChild (i).transform.gameObject;
 			setteldObjects.Add (gm);
 		}
 		spiderObjects = new ArrayList ();
 		for (int i = 0; i<(GameObject.Find ("spiderWebOjects").transform.childCount); i++) {
-			GameObject gm = ((Component)((Component)(GameObject.Find ("spiderWebOjects")).transform.GetChild (i)).transform).gameObject;
+			GameObject gm = (GameObject.Find ("spiderWebOjects")).transform.GetChild (i).transform.gameObject;
 			spiderObjects.Add (gm);
 		}
 		garbageObjects = new ArrayList ();
 		for (int i = 0; i<(GameObject.Find ("garabageObjects").transform.childCount); i++) {
-			GameObject gm = ((Component)((Component)(GameObject.Find ("garabageObjects")).transform.GetChild (i)).transform).gameObject;
+			GameObject gm = (GameObject.Find ("garabageObjects")).transform.GetChild (i).transform.gameObject;
 			garbageObjects.Add (gm);
 		}
 		dustRemoverObjects = new ArrayList ();
 		for (int i = 0; i<(GameObject.Find ("dustRemveObjects").transform.childCount); i++) {
-			GameObject gm = ((Component)((Component)(GameObject.Find ("dustRemveObjects")).transform.GetChild (i)).transform).gameObject;
+			GameObject gm = (GameObject.Find ("dustRemveObjects")).transform.GetChild (i).transform.gameObject;
 			dustRemoverObjects.Add (gm);
 		}
 		toolsArray = new ArrayList ();
 		for (int i = 0; i<(GameObject.Find ("toolBox").transform.childCount); i++) {
-			GameObject gm = ((Component)((Component)(GameObject.Find ("toolBox")).transform.GetChild (i)).transform).gameObject;
+			GameObject gm = (GameObject.Find ("toolBox")).transform.GetChild (i).transform.gameObject;
 			toolsArray.Add (gm);
 		}
 		wipeWindowObjects = new ArrayList ();
 		for (int i = 0; i<(GameObject.Find ("wipeWindoObjects").transform.childCount); i++) {
-			GameObject gm = ((Component)((Component)(GameObject.Find ("wipeWindoObjects")).transform.GetChild (i)).transform).gameObject;
+			GameObject gm = (GameObject.Find ("wipeWindoObjects")).transform.GetChild (i).transform.gameObject;
 			wipeWindowObjects.Add (gm);
 		}
 		crackObjects = new ArrayList ();
 		for (int i = 0; i<(GameObject.Find ("crackObjects").transform.childCount); i++) {
-			GameObject gm = ((Component)((Component)(GameObject.Find ("crackObjects")).transform.GetChild (i)).transform).gameObject;
+			GameObject gm = (GameObject.Find ("crackObjects")).transform.GetChild (i).transform.gameObject;
 			crackObjects.Add (gm);
 		}
 		iceObjects = new ArrayList ();
 		for (int i = 0; i<(GameObject.Find ("iceObjects").transform.childCount); i++) {
-			GameObject gm = ((Component)((Component)(GameObject.Find ("iceObjects")).transform.GetChild (i)).transform).gameObject;
+			GameObject gm = (GameObject.Find ("iceObjects")).transform.GetChild (i).transform.gameObject;
 			iceObjects.Add (gm);
 			gm.GetComponent<BoxCollider>().enabled=false;
 		}
@@ -697,13 +697,13 @@ public class FridgeScene : MonoBehaviour
 	/// </summary>
 	void onChair ()
 	{
-		if (((Component)((Component)(GameObject.Find ("tapObjects")).transform.GetChild (0)).transform).gameObject != null) {
-			((Component)((Component)(GameObject.Find ("tapObjects")).transform.GetChild (0)).transform).gameObject.tag = "100";
-			((Component)((Component)(GameObject.Find ("tapObjects")).transform.GetChild (1)).transform).gameObject.tag = "100";
-			((Component)((Component)(GameObject.Find ("tapObjects")).transform.GetChild (0)).transform).gameObject.GetComponent<tk2dSprite> ().color =new Color(1,1,1,0);
-			((Component)((Component)(GameObject.Find ("tapObjects")).transform.GetChild (1)).transform).gameObject.GetComponent<tk2dSprite> ().color =new Color(1,1,1,1);
-			Destroy (((Component)((Component)(GameObject.Find ("tapObjects")).transform.GetChild (0)).transform).gameObject.GetComponent<tk2dButton> ());
-			Destroy (((Component)((Component)(GameObject.Find ("tapObjects")).transform.GetChild (0)).transform).gameObject.GetComponent<BoxCollider> ());
+		if ((GameObject.Find ("tapObjects")).transform.GetChild (0).transform.gameObject != null) {
+			(GameObject.Find ("tapObjects")).transform.GetChild (0).transform.gameObject.tag = "100";
+			(GameObject.Find ("tapObjects")).transform.GetChild (1).transform.gameObject.tag = "100";
+			(GameObject.Find ("tapObjects")).transform.GetChild (0).transform.gameObject.GetComponent<tk2dSprite> ().color =new Color(1,1,1,0);
+			(GameObject.Find ("tapObjects")).transform.GetChild (1).transform.gameObject.GetComponent<tk2dSprite> ().color =new Color(1,1,1,1);
+			Destroy ((GameObject.Find ("tapObjects")).transform.GetChild (0).transform.gameObject.GetComponent<tk2dButton> ());
+			Destroy ((GameObject.Find ("tapObjects")).transform.GetChild (0).transform.gameObject.GetComponent<BoxCollider> ());
 			StartCoroutine (loadtitle ());
 			iTween.MoveTo (basket, iTween.Hash ("x", -0.8438945f, "time", 0.5f));
 			for (int i=0; i<garbageObjects.Count; i++) {
