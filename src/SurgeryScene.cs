@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
 using UnityEngine;
 
 public class SurgeryScene : MonoBehaviour
@@ -84,19 +83,19 @@ public class SurgeryScene : MonoBehaviour
 		{
 			for (int i = 0; i < 2; i++)
 			{
-				GameObject gameObject = (GameObject)tweezerObjects[i];
-				tk2dSprite component = gameObject.GetComponent<tk2dSprite>();
+				GameObject piece = (GameObject)tweezerObjects[i];
+				tk2dSprite pieceSprite = piece.GetComponent<tk2dSprite>();
 				// Picks up a debris piece when the tweezer point lies inside the piece's bounds,
 				// halved around its position. A tag below 100 means the piece is still on the
 				// knee. Adding 100 marks it as carried, so "1" becomes "101", and the same piece
 				// can't be picked twice.
-				if (rectSpr.transform.position.x > component.transform.position.x + component.GetBounds().min.x / 2f && rectSpr.transform.position.y > component.transform.position.y + component.GetBounds().min.y / 2f && rectSpr.transform.position.x < component.transform.position.x + component.GetBounds().max.x / 2f && rectSpr.transform.position.y < component.transform.position.y + component.GetBounds().max.y / 2f && int.Parse(gameObject.tag) < 100)
+				if (rectSpr.transform.position.x > pieceSprite.transform.position.x + pieceSprite.GetBounds().min.x / 2f && rectSpr.transform.position.y > pieceSprite.transform.position.y + pieceSprite.GetBounds().min.y / 2f && rectSpr.transform.position.x < pieceSprite.transform.position.x + pieceSprite.GetBounds().max.x / 2f && rectSpr.transform.position.y < pieceSprite.transform.position.y + pieceSprite.GetBounds().max.y / 2f && int.Parse(piece.tag) < 100)
 				{
-					gameObject.tag = string.Empty + (int.Parse(gameObject.tag) + 100);
-					gameObject.transform.localScale = new Vector2(0.7f, 0.7f);
+					piece.tag = "" + (int.Parse(piece.tag) + 100);
+					piece.transform.localScale = new Vector2(0.7f, 0.7f);
 					trayVisiblel = true;
-					component.transform.position = rectSpr.transform.position;
-					component.transform.parent = rectSpr.transform;
+					pieceSprite.transform.position = rectSpr.transform.position;
+					pieceSprite.transform.parent = rectSpr.transform;
 					iTween.MoveTo(GameObject.Find("tray"), iTween.Hash("x", 1.39f, "time", 0.5f, "easeType", iTween.EaseType.linear));
 				}
 			}
@@ -105,23 +104,23 @@ public class SurgeryScene : MonoBehaviour
 		{
 			for (int j = 0; j < 2; j++)
 			{
-				GameObject gameObject2 = (GameObject)tweezerObjects[j];
+				GameObject piece = (GameObject)tweezerObjects[j];
 				// Drops a carried piece (tag above 100) when it enters the box from tp1 to tp2.
 				// objPlaced stops a second piece from landing before postTrayMove resets it. The
 				// tag goes back to its list index plus one, so it drops under 100 again.
-				if (gameObject2.transform.position.x > GameObject.Find("tp1").transform.position.x && gameObject2.transform.position.y > GameObject.Find("tp1").transform.position.y && gameObject2.transform.position.x < GameObject.Find("tp2").transform.position.x && gameObject2.transform.position.y < GameObject.Find("tp2").transform.position.y && int.Parse(gameObject2.tag) > 100 && !objPlaced)
+				if (piece.transform.position.x > GameObject.Find("tp1").transform.position.x && piece.transform.position.y > GameObject.Find("tp1").transform.position.y && piece.transform.position.x < GameObject.Find("tp2").transform.position.x && piece.transform.position.y < GameObject.Find("tp2").transform.position.y && int.Parse(piece.tag) > 100 && !objPlaced)
 				{
 					// After this, both the pickup test (tag < 100) and the drop test (tag > 100)
 					// would match the piece again. Only SetActive(false) in postTrayMove keeps it
 					// out of play.
-					gameObject2.tag = string.Empty + (j + 1);
-					UnityEngine.Debug.Log("tag of object place" + gameObject2.tag);
-					gameObject2.transform.parent = GameObject.Find("tray").transform;
-					gameObject2.transform.position = GameObject.Find("placePoint").transform.position;
+					piece.tag = "" + (j + 1);
+					Debug.Log("tag of object place" + piece.tag);
+					piece.transform.parent = GameObject.Find("tray").transform;
+					piece.transform.position = GameObject.Find("placePoint").transform.position;
 					GameObject.Find("click").audio.Play();
 					iTween.MoveTo(GameObject.Find("tray"), iTween.Hash("x", 3.71f, "time", 0.5f, "easeType", iTween.EaseType.linear));
 					objPlaced = true;
-					StartCoroutine(postTrayMove(gameObject2));
+					StartCoroutine(postTrayMove(piece));
 				}
 			}
 		}
@@ -131,7 +130,7 @@ public class SurgeryScene : MonoBehaviour
 		{
 			GameObject.Find("IT HURTS").GetComponent<AudioSource>().Play();
 			injectionToolRect.tag = "2";
-			UnityEngine.Object.Destroy(injectionTool.GetComponent<Drag>());
+			Destroy(injectionTool.GetComponent<Drag>());
 			// Alpha 0 hides the tool while its animation object plays in its place. The post
 			// coroutine restores alpha 1.
 			injectionTool.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0f);
@@ -145,7 +144,7 @@ public class SurgeryScene : MonoBehaviour
 		{
 			GameObject.Find("cutSound").GetComponent<AudioSource>().Play();
 			cutToolRect.tag = "2";
-			UnityEngine.Object.Destroy(cutTool.GetComponent<Drag>());
+			Destroy(cutTool.GetComponent<Drag>());
 			cutTool.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0f);
 			cutObject.SetActive(true);
 			cutObject.GetComponent<tk2dSpriteAnimator>().Play();
@@ -155,7 +154,7 @@ public class SurgeryScene : MonoBehaviour
 		{
 			GameObject.Find("cutSound").GetComponent<AudioSource>().Play();
 			stretchToolRect.tag = "2";
-			UnityEngine.Object.Destroy(stretchTool.GetComponent<Drag>());
+			Destroy(stretchTool.GetComponent<Drag>());
 			stretchTool.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0f);
 			stretchObject.SetActive(true);
 			stretchObject.GetComponent<tk2dSpriteAnimator>().Play();
@@ -166,9 +165,9 @@ public class SurgeryScene : MonoBehaviour
 		if (plaster.transform.position.x > GameObject.Find("c1").transform.position.x && plaster.transform.position.y > GameObject.Find("c1").transform.position.y && plaster.transform.position.x < GameObject.Find("c2").transform.position.x && plaster.transform.position.y < GameObject.Find("c2").transform.position.y && int.Parse(plaster.tag) == 1)
 		{
 			GameObject.Find("cutSound").GetComponent<AudioSource>().Play();
-			UnityEngine.Debug.Log("halloous");
+			Debug.Log("halloous");
 			plaster.tag = "2";
-			UnityEngine.Object.Destroy(plaster.GetComponent<Drag>());
+			Destroy(plaster.GetComponent<Drag>());
 			plaster.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0f);
 			dummyPlaster.SetActive(true);
 			iTween.MoveTo(GameObject.Find("tray"), iTween.Hash("x", 3.71f, "time", 0.5f, "easeType", iTween.EaseType.linear));
@@ -177,7 +176,7 @@ public class SurgeryScene : MonoBehaviour
 		if (needleRect.transform.position.x > GameObject.Find("c1").transform.position.x && needleRect.transform.position.y > GameObject.Find("c1").transform.position.y && needleRect.transform.position.x < GameObject.Find("c2").transform.position.x && needleRect.transform.position.y < GameObject.Find("c2").transform.position.y && int.Parse(needleRect.tag) == 1)
 		{
 			needleRect.tag = "2";
-			UnityEngine.Object.Destroy(needle.GetComponent<Drag>());
+			Destroy(needle.GetComponent<Drag>());
 			needle.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0f);
 			dummyCutStitch.SetActive(true);
 			// The stitch animation replaces the open cut, so both must not show at once.
@@ -188,7 +187,7 @@ public class SurgeryScene : MonoBehaviour
 		// bgSound is destroyed so the scene loaded next starts without it.
 		if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
 		{
-			UnityEngine.Object.Destroy(GameObject.Find("bgSound"));
+			Destroy(GameObject.Find("bgSound"));
 			Application.LoadLevel(2);
 		}
 		// once ensures that counter moves from 1 to 2 only a single time.
@@ -283,7 +282,7 @@ public class SurgeryScene : MonoBehaviour
 			// branch.
 			if (GameManager.Instance.moldSelected == 1 || GameManager.Instance.moldSelected < 4)
 			{
-				UnityEngine.Object.Destroy(GameObject.Find("twizerTool").GetComponent<Drag>());
+				Destroy(GameObject.Find("twizerTool").GetComponent<Drag>());
 				iTween.MoveTo(GameObject.Find("twizerTool"), iTween.Hash("x", -4.53f, "time", 1f));
 				yield return new WaitForSeconds(0.5f);
 				iTween.MoveTo(GameObject.Find("bonePuzzle"), iTween.Hash("y", 0f, "time", 1.5f, "easeType", iTween.EaseType.easeInOutElastic));
@@ -293,7 +292,7 @@ public class SurgeryScene : MonoBehaviour
 			}
 			else
 			{
-				UnityEngine.Object.Destroy(GameObject.Find("twizerTool").GetComponent<Drag>());
+				Destroy(GameObject.Find("twizerTool").GetComponent<Drag>());
 				iTween.MoveTo(GameObject.Find("twizerTool"), iTween.Hash("x", -4.53f, "time", 1f));
 				yield return new WaitForSeconds(0.5f);
 				plaster.SetActive(true);
@@ -343,15 +342,15 @@ public class SurgeryScene : MonoBehaviour
 			GameObject.Find("knee").GetComponent<tk2dSprite>().SetSprite(GameObject.Find("knee").GetComponent<tk2dSprite>().Collection.GetSpriteIdByName("knee-2"));
 		}
 		injectionObj.SetActive(false);
-		iTween.MoveTo(GameObject.Find("indC"), iTween.Hash("y", base.gameObject.transform.position.y - 0.8f, "time", 1.5f, "loopType", iTween.LoopType.loop));
+		iTween.MoveTo(GameObject.Find("indC"), iTween.Hash("y", gameObject.transform.position.y - 0.8f, "time", 1.5f, "loopType", iTween.LoopType.loop));
 		tweezerObjects = new ArrayList();
 		// Looks up exactly "cut1" and "cut2". Update's loops assume two entries and will throw on
 		// a shorter list, and Find will throw here if either object is missing.
 		for (int i = 1; i < 3; i++)
 		{
-			GameObject gameObject = GameObject.Find("cut" + i);
-			UnityEngine.Debug.Log("name" + gameObject.transform.name);
-			tweezerObjects.Add(gameObject);
+			GameObject piece = GameObject.Find("cut" + i);
+			Debug.Log("name" + piece.transform.name);
+			tweezerObjects.Add(piece);
 		}
 		dummyStretch2.SetActive(false);
 		// counter is static and survives scene loads. Resetting it here restarts the step sequence
@@ -436,8 +435,7 @@ public class SurgeryScene : MonoBehaviour
 			iTween.MoveTo(GameObject.Find("cottonTool"), iTween.Hash("x", -0.93f, "time", 0.5f));
 			iTween.MoveTo(GameObject.Find("bowl"), iTween.Hash("x", -0.93f, "time", 0.5f));
 			yield return new WaitForSeconds(0.5f);
-			BoxCollider component = GameObject.Find("cottonTool").GetComponent<BoxCollider>();
-			component.enabled = true;
+			GameObject.Find("cottonTool").GetComponent<BoxCollider>().enabled = true;
 			yield return new WaitForSeconds(0.5f);
 		}
 	}
@@ -510,8 +508,8 @@ public class SurgeryScene : MonoBehaviour
 	/// </summary>
 	private void destroyButton(GameObject obj)
 	{
-		UnityEngine.Object.Destroy(obj.GetComponent<tk2dButton>());
-		UnityEngine.Object.Destroy(obj.GetComponent<BoxCollider>());
+		Destroy(obj.GetComponent<tk2dButton>());
+		Destroy(obj.GetComponent<BoxCollider>());
 	}
 
 	/// <summary>
@@ -524,7 +522,7 @@ public class SurgeryScene : MonoBehaviour
 		GameObject.Find("knife").GetComponent<BoxCollider>().size = new Vector2(1f, 1f);
 		GameObject.Find("injuryImg").GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0f);
 		GameObject.Find("spritCotton").particleSystem.Stop();
-		UnityEngine.Object.Destroy(GameObject.Find("cottonTool").GetComponent<DragAlphaINCMulti>());
+		Destroy(GameObject.Find("cottonTool").GetComponent<DragAlphaINCMulti>());
 		iTween.MoveTo(GameObject.Find("cottonTool"), iTween.Hash("x", -4.53f, "time", 1f));
 		iTween.MoveTo(GameObject.Find("bowl"), iTween.Hash("x", -4.53f, "time", 1f));
 		yield return new WaitForSeconds(0.5f);
