@@ -29,7 +29,7 @@ public class BonePuzzle : MonoBehaviour {
 		for(int  i=1;i<7;i++)
 		{
 			GameObject dummySprite=GameObject.Find ("dummyP"+i);
-			GameObject tweezerObj=(GameObject)GameObject.Find("boneP"+i);
+			GameObject tweezerObj=GameObject.Find("boneP"+i);
 			tweezerObjects.Add(tweezerObj);
 			dummySprites.Add(dummySprite);
 			dummySprite.GetComponent<tk2dSprite>().color=new Color(1,1,1,0);

@@ -31,7 +31,7 @@ public class DrillPuzzle : MonoBehaviour {
 		for(int  i=1;i<5;i++)
 		{
 			GameObject dummySprite=GameObject.Find ("dummyN"+i);
-			GameObject tweezerObj=(GameObject)GameObject.Find("boneN"+i);
+			GameObject tweezerObj=GameObject.Find("boneN"+i);
 			tweezerObjects.Add(tweezerObj);
 			dummySprites.Add(dummySprite);
 			dummySprite.GetComponent<tk2dSprite>().color=new Color(1,1,1,0);

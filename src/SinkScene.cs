@@ -396,50 +396,50 @@ public class SinkScene : MonoBehaviour
 	{
 		tapObjects = new ArrayList ();
 		for (int i=0; i<GameObject.Find("tapObjects").transform.childCount; i++) {
-			GameObject gm = (GameObject)GameObject.Find ("tapObjects").transform.GetChild (i).transform.gameObject;
+			GameObject gm = GameObject.Find ("tapObjects").transform.GetChild (i).transform.gameObject;
 			tapObjects.Add (gm);
 		}
 		setUpObjects = new ArrayList ();
 		for (int i=0; i<GameObject.Find("setUpObjects").transform.childCount; i++) {
-			GameObject gm = (GameObject)GameObject.Find ("setUpObjects").transform.GetChild (i).transform.gameObject;
+			GameObject gm = GameObject.Find ("setUpObjects").transform.GetChild (i).transform.gameObject;
 			setUpObjects.Add (gm);
 		}
 		
 		setteldObjects = new ArrayList ();
 		for (int i=0; i<GameObject.Find("settledObjects").transform.childCount; i++) {
-			GameObject gm = (GameObject)GameObject.Find ("settledObjects").transform.GetChild (i).transform.gameObject;
+			GameObject gm = GameObject.Find ("settledObjects").transform.GetChild (i).transform.gameObject;
 			setteldObjects.Add (gm);
 		}
 		spiderObjects = new ArrayList ();
 		for (int i=0; i<GameObject.Find("spiderWebOjects").transform.childCount; i++) {
-			GameObject gm = (GameObject)GameObject.Find ("spiderWebOjects").transform.GetChild (i).transform.gameObject;
+			GameObject gm = GameObject.Find ("spiderWebOjects").transform.GetChild (i).transform.gameObject;
 			spiderObjects.Add (gm);
 		}
 		
 		garbageObjects = new ArrayList ();
 		for (int i=0; i<GameObject.Find("garabageObjects").transform.childCount; i++) {
-			GameObject gm = (GameObject)GameObject.Find ("garabageObjects").transform.GetChild (i).transform.gameObject;
+			GameObject gm = GameObject.Find ("garabageObjects").transform.GetChild (i).transform.gameObject;
 			garbageObjects.Add (gm);
 		}
 		
 		dustRemoverObjects = new ArrayList ();
 		for (int i=0; i<GameObject.Find("dustRemveObjects").transform.childCount; i++) {
-			GameObject gm = (GameObject)GameObject.Find ("dustRemveObjects").transform.GetChild (i).transform.gameObject;
+			GameObject gm = GameObject.Find ("dustRemveObjects").transform.GetChild (i).transform.gameObject;
 			dustRemoverObjects.Add (gm);
 		}
 		toolsArray = new ArrayList ();
 		for (int i=0; i<GameObject.Find("toolBox").transform.childCount; i++) {
-			GameObject gm = (GameObject)GameObject.Find ("toolBox").transform.GetChild (i).transform.gameObject;
+			GameObject gm = GameObject.Find ("toolBox").transform.GetChild (i).transform.gameObject;
 			toolsArray.Add (gm);
 		}
 		wipeWindowObjects = new ArrayList ();
 		for (int i=0; i<GameObject.Find("wipeWindoObjects").transform.childCount; i++) {
-			GameObject gm = (GameObject)GameObject.Find ("wipeWindoObjects").transform.GetChild (i).transform.gameObject;
+			GameObject gm = GameObject.Find ("wipeWindoObjects").transform.GetChild (i).transform.gameObject;
 			wipeWindowObjects.Add (gm);
 		}
 		crackObjects = new ArrayList ();
 		for (int i=0; i<GameObject.Find("crackObjects").transform.childCount; i++) {
-			GameObject gm = (GameObject)GameObject.Find ("crackObjects").transform.GetChild (i).transform.gameObject;
+			GameObject gm = GameObject.Find ("crackObjects").transform.GetChild (i).transform.gameObject;
 			crackObjects.Add (gm);
 		}
 	}

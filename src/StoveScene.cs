@@ -101,8 +101,8 @@ public class StoveScene : MonoBehaviour {
 					 gm.tag="100";
 					  
 					 Destroy(gm.GetComponent<Drag>());
-					 (gm.GetComponent<BoxCollider>() as BoxCollider).enabled=false;
-					 (gm1.GetComponent<BoxCollider>() as BoxCollider).enabled=false;
+					 gm.GetComponent<BoxCollider>().enabled=false;
+					 gm1.GetComponent<BoxCollider>().enabled=false;
 					 gm.SetActive(false);
 					 gm.GetComponent<tk2dSprite>().color=new Color(1,1,1,0);
 					 gm1.GetComponent<tk2dSprite>().color=new Color(gm1.GetComponent<tk2dSprite>().color.r,gm1.GetComponent<tk2dSprite>().color.g,gm1.GetComponent<tk2dSprite>().color.b,1);
@@ -137,8 +137,8 @@ public class StoveScene : MonoBehaviour {
        if((gm.collider.bounds.Intersects((basket.transform.GetChild(0).transform.gameObject.collider.bounds)))&&(gm.tag.Equals("1"))){
 		   gm.tag="100";
 		   GameObject.Find("item_trash").audio.Play();
-	       (basket.transform.GetChild(0).transform.gameObject.GetComponent<tk2dSprite>() as tk2dSprite).color=new Color(1,1,1,0);
-		   (basket.transform.GetChild(1).transform.gameObject.GetComponent<tk2dSprite>() as tk2dSprite).color=new Color(1,1,1,1);
+	       basket.transform.GetChild(0).transform.gameObject.GetComponent<tk2dSprite>().color=new Color(1,1,1,0);
+		   basket.transform.GetChild(1).transform.gameObject.GetComponent<tk2dSprite>().color=new Color(1,1,1,1);
 		   Destroy(gm.GetComponent<Drag>());
 		   StartCoroutine(postToyAdjustment(gm));
        }
@@ -309,7 +309,7 @@ public class StoveScene : MonoBehaviour {
 					       GameObject gm2=(GameObject)setUpObjects[j];
 						   gm2.AddComponent<Drag>();
 						   gm2.AddComponent<ButtonEffect>();
-						   (gm2.GetComponent<BoxCollider>() as BoxCollider).isTrigger=true;
+						   gm2.GetComponent<BoxCollider>().isTrigger=true;
 					     }
 						 StartCoroutine(ToastForDragObjects());
 						 iTween.MoveTo( GameObject.Find("setUpObjects"),iTween.Hash("y",-1.75f,"time",0.5f));
@@ -459,8 +459,8 @@ public class StoveScene : MonoBehaviour {
 			GameObject.Find("particle1").transform.position=obj.transform.position;
 			GameObject.Find("particle1").particleSystem.Play();
 			obj.SetActive(false);
-			((basket.transform.GetChild(1).transform.gameObject.GetComponent<tk2dSprite>() as tk2dSprite )).color=new Color(1,1,1,0);
-			((basket.transform.GetChild(0).transform.gameObject.GetComponent<tk2dSprite>() as tk2dSprite )).color=new Color(1,1,1,1);
+			basket.transform.GetChild(1).transform.gameObject.GetComponent<tk2dSprite>().color=new Color(1,1,1,0);
+			basket.transform.GetChild(0).transform.gameObject.GetComponent<tk2dSprite>().color=new Color(1,1,1,1);
 			garbageCounter++;
 		// Only the last piece slides the bin away and brings out the first tool.
 		if(garbageCounter==garbageObjects.Count){
@@ -682,7 +682,7 @@ public class StoveScene : MonoBehaviour {
 			for(int i=0;i<garbageObjects.Count;i++){
 			   GameObject gm=(GameObject)garbageObjects[i];
 			   gm.AddComponent<Drag>();
-			   (gm.GetComponent<BoxCollider>() as BoxCollider).isTrigger=true;
+			   gm.GetComponent<BoxCollider>().isTrigger=true;
 		   }
 		   StartCoroutine(ToastForGarbageObjects());
 		}
