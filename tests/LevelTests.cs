@@ -1,5 +1,5 @@
-// Jobs 7, 8, 9 and 10 (JOBS.md 6.-13.): the table, sink, stove and stove top cleaning levels,
-// played from their start to their end through Drag, and the stage rules the eight levels share.
+// The table, sink, stove and stove top cleaning levels, played from their start to their end
+// through Drag, and the stage rules the eight levels share.
 using UnityEngine;
 using Xunit;
 using L = LevelScene;

@@ -1,4 +1,4 @@
-// Jobs 1-5 and 14: splash, main menu, rating dialog, station selection, store and share panel,
+// Splash, main menu, rating dialog, station selection, store and share panel,
 // each started as its scene starts it and driven through the host side.
 using System;
 using System.IO;

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class LevelTests2
+public class OvenFridgeKitchenLevelTests
 {
 	static T Level<T>(int level, int tools, bool ice) where T : MonoBehaviour
 	{

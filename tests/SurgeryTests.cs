@@ -1,4 +1,4 @@
-// The knee-surgery game (jobs 15-20): foot selection, storyboard, surgery, bone and drill
+// The knee-surgery game: foot selection, storyboard, surgery, bone and drill
 // puzzles, final scene, each started as its scene starts it and played through the host side.
 using UnityEngine;
 using Xunit;
