@@ -10,9 +10,9 @@ public class BonePuzzle : MonoBehaviour {
 	
 	tk2dSprite rectSpr;
 	public GameObject plaster;
-	ArrayList tweezerObjects;
+	ArrayList bonePieces;
 	ArrayList dummySprites;
-	int tweezerObjDone=0;
+	int piecesDone=0;
 	bool trayVisiblel=false,objPlaced=false;
 	// Use this for initialization
 	
@@ -20,7 +20,7 @@ public class BonePuzzle : MonoBehaviour {
 		
 		GameObject.Find("sstar").renderer.sortingOrder=130;
 		
-		tweezerObjects=new ArrayList();
+		bonePieces=new ArrayList();
 		dummySprites=new ArrayList();
 		
 		
@@ -29,8 +29,8 @@ public class BonePuzzle : MonoBehaviour {
 		for(int  i=1;i<7;i++)
 		{
 			GameObject dummySprite=GameObject.Find ("dummyP"+i);
-			GameObject tweezerObj=GameObject.Find("boneP"+i);
-			tweezerObjects.Add(tweezerObj);
+			GameObject bonePiece=GameObject.Find("boneP"+i);
+			bonePieces.Add(bonePiece);
 			dummySprites.Add(dummySprite);
 			dummySprite.GetComponent<tk2dSprite>().color=new Color(1,1,1,0);
 		}
@@ -45,9 +45,9 @@ public class BonePuzzle : MonoBehaviour {
 		
 		for(int i=0;i<6;i++)
 		{
-			GameObject tweezersObject=(GameObject)tweezerObjects[i];
+			GameObject bonePiece=(GameObject)bonePieces[i];
 			
-			tk2dSprite tweezerSpr=tweezersObject.GetComponent<tk2dSprite>();
+			tk2dSprite pieceSprite=bonePiece.GetComponent<tk2dSprite>();
 			
 			GameObject dummySprite=(GameObject)dummySprites[i];
 			
@@ -58,15 +58,15 @@ public class BonePuzzle : MonoBehaviour {
 			// The four checks test whether the outline's position lies inside a box around the
 			// piece, built from half the piece's bounds, so the piece must be dropped roughly over
 			// its outline.
-			if(rectSpr.transform.position.x>tweezerSpr.transform.position.x+tweezerSpr.GetBounds().min.x/2)
+			if(rectSpr.transform.position.x>pieceSprite.transform.position.x+pieceSprite.GetBounds().min.x/2)
 			{
 				
-				if(rectSpr.transform.position.y>tweezerSpr.transform.position.y+tweezerSpr.GetBounds().min.y/2)
+				if(rectSpr.transform.position.y>pieceSprite.transform.position.y+pieceSprite.GetBounds().min.y/2)
 				{
 					
-					if(rectSpr.transform.position.x<tweezerSpr.transform.position.x+tweezerSpr.GetBounds().max.x/2)
+					if(rectSpr.transform.position.x<pieceSprite.transform.position.x+pieceSprite.GetBounds().max.x/2)
 					{
-						if(rectSpr.transform.position.y<tweezerSpr.transform.position.y+tweezerSpr.GetBounds().max.y/2)
+						if(rectSpr.transform.position.y<pieceSprite.transform.position.y+pieceSprite.GetBounds().max.y/2)
 						{
 							
 							
@@ -75,15 +75,15 @@ public class BonePuzzle : MonoBehaviour {
 							// Tags hold numbers; adding 100 marks a piece and outline as used, so
 							// each pair counts only once even though Update keeps running. A tag
 							// that is not numeric makes int.Parse throw.
-							if(int.Parse(tweezersObject.tag)<100 && int.Parse(dummySprite.tag)<100)
+							if(int.Parse(bonePiece.tag)<100 && int.Parse(dummySprite.tag)<100)
 							{
-								tweezersObject.tag=""+(int.Parse(tweezersObject.tag)+100);
-								tweezersObject.GetComponent<tk2dSprite>().color=new Color(1,1,1,0);
+								bonePiece.tag=""+(int.Parse(bonePiece.tag)+100);
+								bonePiece.GetComponent<tk2dSprite>().color=new Color(1,1,1,0);
 								dummySprite.tag=""+(int.Parse(dummySprite.tag)+100);
 								dummySprite.GetComponent<tk2dSprite>().color=new Color(1,1,1,1);
-								tweezerObjDone+=1;
+								piecesDone+=1;
 								
-								StartCoroutine(postBoneAdjustemen(tweezersObject));
+								StartCoroutine(postBoneAdjustemen(bonePiece));
 							
 							}
 							
@@ -104,7 +104,7 @@ public class BonePuzzle : MonoBehaviour {
 		GameObject.Find("bell").audio.Play();
 		// Only the coroutine started by the last placement sees the count equal to six and
 		// finishes the puzzle.
-		if(tweezerObjDone==tweezerObjects.Count)
+		if(piecesDone==bonePieces.Count)
 		{
 			GameObject.Find("bigBone").GetComponent<tk2dSprite>().color=new Color(1,1,1,1f);
 			yield return new WaitForSeconds(0.5f);

@@ -5,9 +5,9 @@ using System.Collections.Generic;
 public class DrillPuzzle : MonoBehaviour {
 	
 	tk2dSprite rectSpr;
-	ArrayList tweezerObjects;
+	ArrayList bonePieces;
 	ArrayList dummySprites;
-	int tweezerObjDone=0;
+	int piecesDone=0;
 	bool trayVisiblel=false,objPlaced=false;
 	
 	public GameObject stretchTool;
@@ -24,15 +24,15 @@ public class DrillPuzzle : MonoBehaviour {
 		
 		GameObject.Find("sstar").renderer.sortingOrder=130;
 		
-		tweezerObjects=new ArrayList();
+		bonePieces=new ArrayList();
 		dummySprites=new ArrayList();
 		
 		
 		for(int  i=1;i<5;i++)
 		{
 			GameObject dummySprite=GameObject.Find ("dummyN"+i);
-			GameObject tweezerObj=GameObject.Find("boneN"+i);
-			tweezerObjects.Add(tweezerObj);
+			GameObject bonePiece=GameObject.Find("boneN"+i);
+			bonePieces.Add(bonePiece);
 			dummySprites.Add(dummySprite);
 			dummySprite.GetComponent<tk2dSprite>().color=new Color(1,1,1,0);
 		}
@@ -49,9 +49,9 @@ public class DrillPuzzle : MonoBehaviour {
 		if(!trayVisiblel)
 		for(int i=0;i<4;i++)
 		{
-			GameObject tweezersObject=(GameObject)tweezerObjects[i];
+			GameObject bonePiece=(GameObject)bonePieces[i];
 			
-			tk2dSprite tweezerSpr=tweezersObject.GetComponent<tk2dSprite>();
+			tk2dSprite pieceSprite=bonePiece.GetComponent<tk2dSprite>();
 			
 			// Unlike the bone puzzle, each piece is checked against all four outlines, so the
 			// order of placement does not matter.
@@ -63,29 +63,29 @@ public class DrillPuzzle : MonoBehaviour {
 				rectSpr=dummySprite.GetComponent<tk2dSprite>();
 				
 				
-				if(rectSpr.transform.position.x>tweezerSpr.transform.position.x+tweezerSpr.GetBounds().min.x/2)
+				if(rectSpr.transform.position.x>pieceSprite.transform.position.x+pieceSprite.GetBounds().min.x/2)
 				{
 					
-					if(rectSpr.transform.position.y>tweezerSpr.transform.position.y+tweezerSpr.GetBounds().min.y/2)
+					if(rectSpr.transform.position.y>pieceSprite.transform.position.y+pieceSprite.GetBounds().min.y/2)
 					{
 						
-						if(rectSpr.transform.position.x<tweezerSpr.transform.position.x+tweezerSpr.GetBounds().max.x/2)
+						if(rectSpr.transform.position.x<pieceSprite.transform.position.x+pieceSprite.GetBounds().max.x/2)
 						{
-							if(rectSpr.transform.position.y<tweezerSpr.transform.position.y+tweezerSpr.GetBounds().max.y/2)
+							if(rectSpr.transform.position.y<pieceSprite.transform.position.y+pieceSprite.GetBounds().max.y/2)
 							{
 								
 								
 								
 								
-								if(int.Parse(tweezersObject.tag)<100 && int.Parse(dummySprite.tag)<100)
+								if(int.Parse(bonePiece.tag)<100 && int.Parse(dummySprite.tag)<100)
 								{
-									tweezersObject.tag=""+(int.Parse(tweezersObject.tag)+100);
-									tweezersObject.GetComponent<tk2dSprite>().color=new Color(1,1,1,0);
+									bonePiece.tag=""+(int.Parse(bonePiece.tag)+100);
+									bonePiece.GetComponent<tk2dSprite>().color=new Color(1,1,1,0);
 									dummySprite.tag=""+(int.Parse(dummySprite.tag)+100);
 									dummySprite.GetComponent<tk2dSprite>().color=new Color(1,1,1,1);
-									tweezerObjDone+=1;
+									piecesDone+=1;
 									
-									StartCoroutine(postBoneAdjustemen(tweezersObject));
+									StartCoroutine(postBoneAdjustemen(bonePiece));
 								
 								}
 								
@@ -103,20 +103,20 @@ public class DrillPuzzle : MonoBehaviour {
 			{
 				GameObject dummySprite=(GameObject)dummySprites[i];
 				
-				tk2dSprite tweezerSpr=dummySprite.GetComponent<tk2dSprite>();
+				tk2dSprite outlineSprite=dummySprite.GetComponent<tk2dSprite>();
 				
 				
 				// Here rectSpr is the drill-nail target, and it is tested against each placed
 				// outline to see whether the drill is over it.
-				if(rectSpr.transform.position.x>tweezerSpr.transform.position.x+tweezerSpr.GetBounds().min.x/2)
+				if(rectSpr.transform.position.x>outlineSprite.transform.position.x+outlineSprite.GetBounds().min.x/2)
 				{
 					
-					if(rectSpr.transform.position.y>tweezerSpr.transform.position.y+tweezerSpr.GetBounds().min.y/2)
+					if(rectSpr.transform.position.y>outlineSprite.transform.position.y+outlineSprite.GetBounds().min.y/2)
 					{
 						
-						if(rectSpr.transform.position.x<tweezerSpr.transform.position.x+tweezerSpr.GetBounds().max.x/2)
+						if(rectSpr.transform.position.x<outlineSprite.transform.position.x+outlineSprite.GetBounds().max.x/2)
 						{
-							if(rectSpr.transform.position.y<tweezerSpr.transform.position.y+tweezerSpr.GetBounds().max.y/2)
+							if(rectSpr.transform.position.y<outlineSprite.transform.position.y+outlineSprite.GetBounds().max.y/2)
 							{
 								
 								// A tag above 100 means a placed piece that is not yet drilled;
@@ -129,7 +129,7 @@ public class DrillPuzzle : MonoBehaviour {
 									GameObject.Find("drillNail").GetComponent<tk2dSpriteAnimator>().Play ();
 									dummySprite.tag=""+(int.Parse(dummySprite.tag)-100);
 									dummySprite.GetComponent<tk2dSprite>().color=new Color(1,1,1,1);
-									tweezerObjDone+=1;
+									piecesDone+=1;
 									
 									StartCoroutine(postBoneAdjustemen(dummySprite));
 								
@@ -155,7 +155,7 @@ public class DrillPuzzle : MonoBehaviour {
 		GameObject.Find("screwSound").audio.Play();
 		// The counter rises once per placement and once per drilling, so with four pieces it
 		// reaches eight only after every piece is drilled.
-		if(tweezerObjDone==tweezerObjects.Count*2)
+		if(piecesDone==bonePieces.Count*2)
 		{
 			Debug.Log("hello2");
 			yield return new WaitForSeconds(0.5f);
@@ -182,7 +182,7 @@ public class DrillPuzzle : MonoBehaviour {
 		yield return new WaitForSeconds(1f);
 		// The count equals four only after the last placement, which ends the placing phase and
 		// turns on the drill machine's collider and nail target.
-		if(tweezerObjDone==tweezerObjects.Count)
+		if(piecesDone==bonePieces.Count)
 		{
 			trayVisiblel=true;
 			GameObject.Find("boneNMachine").GetComponent<BoxCollider>().enabled=true;

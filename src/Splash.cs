@@ -38,36 +38,36 @@ public class Splash : MonoBehaviour {
 		yield return new WaitForSeconds (0.6f);
 
 		counter++;
-		GameObject locked = new GameObject("insect"+counter);
+		GameObject insect = new GameObject("insect"+counter);
 		// Random.Range with ints excludes the max, so parents p1..p11 and insect types 1..4.
-		locked.transform.parent = GameObject.Find("p"+Random.Range(1,12)).transform;
+		insect.transform.parent = GameObject.Find("p"+Random.Range(1,12)).transform;
 
-		tk2dSprite lockSprite = locked.AddComponent<tk2dSprite>();
-		lockSprite.Collection = GameObject.Find("wall").GetComponent<tk2dSprite>().Collection;
+		tk2dSprite insectSprite = insect.AddComponent<tk2dSprite>();
+		insectSprite.Collection = GameObject.Find("wall").GetComponent<tk2dSprite>().Collection;
 		int insectNo = Random.Range(1,5);
 		// The tag carries the insect number so onButton can rebuild clip names; the tag must exist
 		// in the tag manager.
-		locked.tag = "" + insectNo;
-		lockSprite.SetSprite(lockSprite.Collection.GetSpriteIdByName("insect"+insectNo));
+		insect.tag = "" + insectNo;
+		insectSprite.SetSprite(insectSprite.Collection.GetSpriteIdByName("insect"+insectNo));
 
-		lockSprite.transform.localPosition = new Vector3(0,0,0);
-		lockSprite.FlipX = true;
-		lockSprite.transform.localScale = new Vector3(0.7f,0.7f,0);
-		lockSprite.SortingOrder = 8;
+		insectSprite.transform.localPosition = new Vector3(0,0,0);
+		insectSprite.FlipX = true;
+		insectSprite.transform.localScale = new Vector3(0.7f,0.7f,0);
+		insectSprite.SortingOrder = 8;
 
 		
-		locked.AddComponent<tk2dSpriteAnimator>();
-		locked.GetComponent<tk2dSpriteAnimator>().Library = anim;
-		locked.GetComponent<tk2dSpriteAnimator>().GetClipByName("insect"+insectNo);
-		locked.GetComponent<tk2dSpriteAnimator>().Play("insect"+insectNo);
+		insect.AddComponent<tk2dSpriteAnimator>();
+		insect.GetComponent<tk2dSpriteAnimator>().Library = anim;
+		insect.GetComponent<tk2dSpriteAnimator>().GetClipByName("insect"+insectNo);
+		insect.GetComponent<tk2dSpriteAnimator>().Play("insect"+insectNo);
 				
-		locked.AddComponent<tk2dButton>();
-		locked.GetComponent<tk2dButton>().viewCamera = GameObject.Find("tk2dCamera").camera ;
-		locked.GetComponent<tk2dButton>().targetObject = this.gameObject ;
-		locked.GetComponent<tk2dButton>().messageNameTD = "onButton" ;
-		locked.GetComponent<tk2dButton>().sendObject = true ;
+		insect.AddComponent<tk2dButton>();
+		insect.GetComponent<tk2dButton>().viewCamera = GameObject.Find("tk2dCamera").camera ;
+		insect.GetComponent<tk2dButton>().targetObject = this.gameObject ;
+		insect.GetComponent<tk2dButton>().messageNameTD = "onButton" ;
+		insect.GetComponent<tk2dButton>().sendObject = true ;
 
-		iTween.MoveTo (locked, iTween.Hash ("position", GameObject.Find ("gm" + 1).transform.position, "time", Random.Range (5.5f, 8.5f), "easeType", iTween.EaseType.linear));
+		iTween.MoveTo (insect, iTween.Hash ("position", GameObject.Find ("gm" + 1).transform.position, "time", Random.Range (5.5f, 8.5f), "easeType", iTween.EaseType.linear));
 
 		// Restarting itself spawns one insect every 0.6 seconds until the level unloads.
 		StartCoroutine (produceInsects());
